@@ -57,8 +57,10 @@ public class LevelFlowTests {
         TurnipActor turnip = Assert.Single(Play.Turnips());
         Assert.Equal(-1, turnip.GetComponent<Animator>().GetFloat("Horizontal"));
 
-        // Jump over it and leave it behind; the camera stops at maxBounds
+        // Jump over it and the gap, leaving it behind; the camera stops at maxBounds
         Play.Run(60, 1, "Vertical");
+        Play.WalkTo(19.6f);
+        Play.Run(40, 1, "Vertical");
         while (Play.Position("Fran").x < 27.2f) {
             Play.Run(1, 1);
             Assert.True(camera.position.x <= 25);

@@ -36,6 +36,24 @@ static class Play {
         for (int i = 0; i < frames; i++) Engine.Frame();
     }
 
+    // Walks right until the spawner sends a Turnip.
+    public static TurnipActor Spawn() {
+        Start();
+        while (Turnips().Length == 0) Run(1, 1);
+        return Turnips()[0];
+    }
+
+    // Waits for the Turnip to come near, then jumps over it.
+    public static void JumpOver(Transform turnip, float direction) {
+        while (Mathf.Abs(turnip.position.x - Position("Fran").x) > 3.2f) Run(1);
+        Run(1, direction, "Vertical");
+        Run(59, direction);
+    }
+
+    public static void WalkTo(float x) {
+        while (Position("Fran").x < x) Run(1, 1);
+    }
+
     public static T Find<T>() where T : Object {
         return Object.FindObjectOfType<T>();
     }
