@@ -60,7 +60,7 @@ public static class Levels {
         Engine.Set(franActor, "throwSpeed", 8f);
         Engine.Set(franActor, "throwFrequency", 2f);
         Engine.Set(franActor, "projectileType", thrownCoin);
-        Engine.Set(franActor, "victoryAnimator", new RuntimeAnimatorController { name = "Fran Victory" });
+        Engine.Set(franActor, "victoryAnimator", Victory());
 
         for (int x = 3; x <= 5; x++) {
             BoxCollider2D coin = Box("Coin", new Vector2(x, 0.5f), new Vector2(1, 1));
@@ -93,6 +93,20 @@ public static class Levels {
         mainCamera.AddComponent<CameraSizeAdjuster>();
 
         new GameObject("Level Begin").AddComponent<LevelBegin>();
+    }
+
+    // Fran's pose, then her climb out of the level.
+    static RuntimeAnimatorController Victory() {
+        RuntimeAnimatorController victory = new RuntimeAnimatorController { name = "Fran Victory" };
+        RuntimeAnimatorController.State pose = new RuntimeAnimatorController.State { name = "Pose", length = 1, trigger = "Follow" };
+        pose.behaviours.Add(new FranPoseAnimation());
+        RuntimeAnimatorController.State climb = new RuntimeAnimatorController.State { name = "Climb", length = 1 };
+        FranClimbToEnd climbToEnd = new FranClimbToEnd();
+        Engine.Set(climbToEnd, "climbSpeed", 2f);
+        climb.behaviours.Add(climbToEnd);
+        victory.states.Add(pose);
+        victory.states.Add(climb);
+        return victory;
     }
 
     // "UI" with the fade (five sprites) and the center text.

@@ -15,6 +15,16 @@ public static class Program {
 
     public static void Main(string[] args) {
         Levels.Register();
+        // Edit mode: build "Level", run one frame and list its objects
+        if (Array.IndexOf(args, "--edit") >= 0) {
+            Application.isPlaying = false;
+            Application.LoadLevel("Level");
+            Engine.Frame();
+            Engine.Frame();
+            foreach (GameObject obj in UnityEngine.Object.FindObjectsOfType<GameObject>())
+                Console.WriteLine(obj.name);
+            return;
+        }
         Application.LoadLevel("Concept");
         Engine.Frame();
         string line;
