@@ -47,7 +47,7 @@ public static class Program {
     }
 
     // Level, time, moving bodies, active texts and the fade's sprite.
-    public static string Status() {
+    static string Status() {
         List<string> parts = new List<string> { Application.loadedLevelName, F(Time.time) + "s" };
         foreach (Rigidbody2D body in UnityEngine.Object.FindObjectsOfType<Rigidbody2D>()) {
             PlatformActor actor = body.GetComponent<PlatformActor>();

@@ -69,7 +69,7 @@ namespace UnityEngine {
         public string tag = "Untagged";
         public int layer;
         public bool isStatic;
-        public bool activeSelf { get; private set; } = true;
+        internal bool activeSelf = true;
         public Transform transform { get; }
 
         public GameObject(string name) {
@@ -92,7 +92,7 @@ namespace UnityEngine {
         }
 
         // Adds the types that [RequireComponent] names first.
-        public Component AddComponent(Type type) {
+        internal Component AddComponent(Type type) {
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (!components.Any(require.type.IsInstanceOfType))
                     AddComponent(require.type);
@@ -179,7 +179,7 @@ namespace UnityEngine {
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 position;
         public Vector3 eulerAngles;
-        public Transform parent { get; private set; }
+        internal Transform parent;
 
         public void SetParent(Transform parent) {
             this.parent?.children.Remove(this);

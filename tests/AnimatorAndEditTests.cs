@@ -43,7 +43,8 @@ public class AnimatorTests {
 }
 
 public class EditModeTests {
-    // Builds "Level" in edit mode and runs one frame; returns the log.
+    // Builds "Level" in edit mode and runs one frame; returns the log. The scene left behind in
+    // edit mode has nothing awake that play mode would update.
     static string Edit(System.Action before = null) {
         TextWriter log = System.Console.Error;
         StringWriter written = new StringWriter();
@@ -55,6 +56,7 @@ public class EditModeTests {
             Play.Run(1);
         } finally {
             System.Console.SetError(log);
+            Play.Load("GameOver");
             Application.isPlaying = true;
         }
         return written.ToString();
@@ -62,10 +64,9 @@ public class EditModeTests {
 
     [Fact]
     public void SpawnerShowsWhatItSpawnsInEditModeOnly() {
-        Edit();
-        GameObject spawner = Play.Find<SpawnerActor>().gameObject;
-        Assert.Equal("Turnip Spawner", spawner.name);
-        SpriteRenderer sprite = spawner.GetComponent<SpriteRenderer>();
+        SpriteRenderer sprite = null;
+        Edit(() => sprite = Play.Find<SpawnerActor>().GetComponent<SpriteRenderer>());
+        Assert.Equal("Turnip Spawner", sprite.name);
         Assert.Equal("Turnip", sprite.sprite.name);
         Assert.Equal(128 / 255f, sprite.color.a, 3);
 
@@ -76,8 +77,12 @@ public class EditModeTests {
 
     [Fact]
     public void FadeFollowsItsInspectorAlpha() {
-        Edit(() => Engine.Set(Play.Find<PixelGradient>(), "alpha", 0.6f));
-        Assert.Equal("Fade 2", Play.Fade());
+        Image fade = null;
+        Edit(() => {
+            Engine.Set(Play.Find<PixelGradient>(), "alpha", 0.6f);
+            fade = Play.Find<Image>();
+        });
+        Assert.Equal("Fade 2", fade.sprite.name);
     }
 
     [Fact]
