@@ -33,15 +33,15 @@ public class LevelFlowTests {
     [Fact]
     public void PauseFreezesTheActorsUntilPressedAgain() {
         Play.Start();
-        float x = Play.Position("Fran").x;
+        float x = Play.Fran.position.x;
         Play.Run(1, 0, "Pause");
         Play.Run(20, 1);
-        Assert.Equal(x, Play.Position("Fran").x);
+        Assert.Equal(x, Play.Fran.position.x);
         Assert.Equal("PAUSE", Play.Text("CenterText"));
         Play.Run(1, 0, "Pause");
         Assert.Null(Play.Text("CenterText"));
         Play.Run(20, 1);
-        Assert.Equal(x + 1.2f, Play.Position("Fran").x, 3);
+        Assert.Equal(x + 1.2f, Play.Fran.position.x, 3);
     }
 
     [Fact]
@@ -50,7 +50,7 @@ public class LevelFlowTests {
         Transform camera = Camera.main.transform;
         for (int i = 0; i < 400 && Play.Turnips().Length == 0; i++) {
             Play.Run(1, 1);
-            Assert.True(Play.Position("Fran").x <= camera.position.x + 2.001f);
+            Assert.True(Play.Fran.position.x <= camera.position.x + 2.001f);
         }
         // The spawner at x = 14 is 1 unit beyond the view's half-width of 5
         Assert.Equal(8, camera.position.x, 1);
@@ -61,7 +61,7 @@ public class LevelFlowTests {
         Play.Run(60, 1, "Vertical");
         Play.WalkTo(19.6f);
         Play.Run(40, 1, "Vertical");
-        while (Play.Position("Fran").x < 27.2f) {
+        while (Play.Fran.position.x < 27.2f) {
             Play.Run(1, 1);
             Assert.True(camera.position.x <= 25);
         }

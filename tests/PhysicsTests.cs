@@ -3,23 +3,21 @@ using UnityEngine;
 using Xunit;
 
 public class PhysicsTests {
-    static Transform Fran { get { return Play.Find<FranActor>().transform; } }
-
     [Fact]
     public void FranLandsAndJumpsOnceToJumpHeight() {
         Play.Start();
-        PlatformActor fran = Fran.GetComponent<PlatformActor>();
+        PlatformActor fran = Play.Fran.GetComponent<PlatformActor>();
         Assert.True(fran.isGrounded);
         Assert.True(fran.GetComponent<Animator>().GetBool("Ground"));
         float top = 0;
         for (int i = 0; i < 45; i++) {
             Play.Run(1, 0, "Vertical");
-            top = Mathf.Max(top, Fran.position.y);
+            top = Mathf.Max(top, Play.Fran.position.y);
             Assert.False(fran.isGrounded);
         }
         Assert.Equal(0.5f + 1.5f + 0.125f, top, 1);
         Play.Run(30);
-        Assert.Equal(0.5f, Fran.position.y, 3);
+        Assert.Equal(0.5f, Play.Fran.position.y, 3);
         Assert.True(fran.isGrounded);
     }
 
@@ -46,7 +44,7 @@ public class PhysicsTests {
         Assert.NotEmpty(thrown);
         Assert.All(thrown, body => Assert.Equal(8f, body.velocity.x));
         Assert.All(thrown, body => Assert.NotNull(body.GetComponent<Collider2D>()));
-        Assert.False(Fran.GetComponent<PlatformActor>().IsStunned());
+        Assert.False(Play.Fran.GetComponent<PlatformActor>().IsStunned());
 
         Play.Run(25, -1);
         Play.Run(1, 0, "Attack");
@@ -70,8 +68,6 @@ public class PhysicsTests {
 }
 
 public class EnemyTests {
-    static Transform Fran { get { return Play.Find<FranActor>().transform; } }
-
     // Walks behind the Turnip at its pace, 2 units a second, or stands, until it turns back.
     static float FollowUntilTurn(Transform turnip, float direction, bool follow = true) {
         float last = turnip.position.x;
@@ -97,17 +93,17 @@ public class EnemyTests {
 
         // Head-on into Fran, who stands still
         float nearest = FollowUntilTurn(turnip, -1, false);
-        Assert.InRange(nearest - Fran.position.x, 0.9f, 1.1f);
+        Assert.InRange(nearest - Play.Fran.position.x, 0.9f, 1.1f);
     }
 
     [Fact]
     public void StompingStunsATurnipAndTouchingItThenKnocksItOut() {
         PlatformActor turnip = Play.Spawn().GetComponent<PlatformActor>();
-        while (turnip.transform.position.x - Fran.position.x > 2.2f) Play.Run(1);
+        while (turnip.transform.position.x - Play.Fran.position.x > 2.2f) Play.Run(1);
         Play.Run(1, 0, "Vertical");
         for (int i = 0; i < 60 && !turnip.IsStunned(); i++) Play.Run(1);
         Assert.True(turnip.IsStunned());
-        Assert.True(Fran.GetComponent<Rigidbody2D>().velocity.y > 4);
+        Assert.True(Play.Fran.GetComponent<Rigidbody2D>().velocity.y > 4);
 
         // It shakes in place while Fran moves away
         float center = turnip.transform.position.x, shake = 0;
@@ -132,15 +128,15 @@ public class EnemyTests {
         FranActor fran = Play.Find<FranActor>();
         for (int i = 0; i < 100 && fran.coins == 3; i++) Play.Run(1);
         Assert.Equal(2, fran.coins);
-        float hit = Fran.position.x;
+        float hit = Play.Fran.position.x;
         bool flashed = false;
         for (int i = 0; i < 45; i++) {
             Play.Run(1, 1, "Vertical", "Attack");
-            Assert.True(Fran.position.x <= hit);
+            Assert.True(Play.Fran.position.x <= hit);
             flashed |= !fran.GetComponent<SpriteRenderer>().enabled;
         }
         Assert.True(flashed);
-        Assert.True(Fran.position.x < hit - 0.5f);
+        Assert.True(Play.Fran.position.x < hit - 0.5f);
         Assert.Empty(Object.FindObjectsOfType<ProjectileActor>());
         Play.Run(10, 1);
         Assert.True(fran.GetComponent<SpriteRenderer>().enabled);
@@ -151,7 +147,7 @@ public class EnemyTests {
     public void FallingIntoTheGapEndsTheLevel() {
         Play.JumpOver(Play.Spawn().transform, 1);
         Play.WalkTo(20.6f);
-        Assert.False(Fran.GetComponent<PlatformActor>().isGrounded);
+        Assert.False(Play.Fran.GetComponent<PlatformActor>().isGrounded);
         for (int i = 0; i < 400 && Application.loadedLevelName == "Level"; i++) Play.Run(1, 1);
         Assert.Equal("GameOver", Application.loadedLevelName);
     }

@@ -45,22 +45,20 @@ static class Play {
 
     // Waits for the Turnip to come near, then jumps over it.
     public static void JumpOver(Transform turnip, float direction) {
-        while (Mathf.Abs(turnip.position.x - Position("Fran").x) > 3.2f) Run(1);
+        while (Mathf.Abs(turnip.position.x - Fran.position.x) > 3.2f) Run(1);
         Run(1, direction, "Vertical");
         Run(59, direction);
     }
 
     public static void WalkTo(float x) {
-        while (Position("Fran").x < x) Run(1, 1);
+        while (Fran.position.x < x) Run(1, 1);
     }
 
     public static T Find<T>() where T : Object {
         return Object.FindObjectOfType<T>();
     }
 
-    public static Vector3 Position(string name) {
-        return GameObject.Find(name).transform.position;
-    }
+    public static Transform Fran { get { return Find<FranActor>().transform; } }
 
     public static string Fade() {
         return GameObject.Find("Fade").GetComponent<Image>().sprite.name;
