@@ -104,7 +104,7 @@ namespace UnityEngine {
         }
 
         public T GetComponent<T>() {
-            return GetComponents<T>().FirstOrDefault();
+            return components.OfType<T>().FirstOrDefault();
         }
 
         public T[] GetComponents<T>() {

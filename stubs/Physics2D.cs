@@ -83,12 +83,13 @@ namespace UnityEngine {
                 }
 
             BoxCollider2D[] boxes = Object.FindObjectsOfType<BoxCollider2D>().Where(box => box.enabled).ToArray();
+            Rigidbody2D[] bodies = boxes.Select(box => box.GetComponent<Rigidbody2D>()).ToArray();
             var now = new Dictionary<(BoxCollider2D, BoxCollider2D), Vector2>();
             List<Action> messages = new List<Action>();
             for (int i = 0; i < boxes.Length; i++)
                 for (int j = i + 1; j < boxes.Length; j++) {
                     BoxCollider2D a = boxes[i], b = boxes[j];
-                    Rigidbody2D bodyA = a.GetComponent<Rigidbody2D>(), bodyB = b.GetComponent<Rigidbody2D>();
+                    Rigidbody2D bodyA = bodies[i], bodyB = bodies[j];
                     if (a.gameObject == b.gameObject || (bodyA == null && bodyB == null)) continue;
                     Vector2 apart = a.center - b.center;
                     Vector2 overlap = (a.size + b.size) * 0.5f - new Vector2(Math.Abs(apart.x), Math.Abs(apart.y));
