@@ -10,6 +10,8 @@ using System.Collections;
 [RequireComponent(typeof(SpriteRenderer))]
 public class PlatformActor : MonoBehaviour {
     public bool isGrounded;
+    // The platform landed on
+    GameObject ground;
 
     Rigidbody2D body;
     Animator animator;
@@ -42,15 +44,16 @@ public class PlatformActor : MonoBehaviour {
         if (coll.gameObject.layer == LayerMask.NameToLayer("Platform") &&
                 coll.contacts[0].normal == Vector2.up) {
             isGrounded = true;
+            ground = coll.gameObject;
             if (animator)
                 animator.SetBool("Ground", true);
         }
     }
 
     void OnCollisionExit2D(Collision2D coll) {
-        // this body has left the ground
-        if (coll.gameObject.layer == LayerMask.NameToLayer("Platform") &&
-                coll.contacts[0].normal == Vector2.up) {
+        // this body has left the ground; an exit has no contacts, so compare with the platform
+        // landed on
+        if (coll.gameObject == ground) {
             isGrounded = false;
             if (animator)
                 animator.SetBool("Ground", false);

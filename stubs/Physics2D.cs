@@ -114,7 +114,7 @@ namespace UnityEngine {
                 }
             foreach (var pair in touching)
                 if (!now.ContainsKey(pair.Key) && !pair.Key.Item1.isTrigger && !pair.Key.Item2.isTrigger)
-                    messages.Add(() => Collide("OnCollisionExit2D", pair.Key.Item1, pair.Key.Item2, pair.Value));
+                    messages.Add(() => Collide("OnCollisionExit2D", pair.Key.Item1, pair.Key.Item2, null));
             touching = now;
             foreach (Action message in messages) message();
         }
@@ -127,9 +127,14 @@ namespace UnityEngine {
             if (normal.y != 0) body.velocity.y = 0;
         }
 
-        static void Collide(string name, BoxCollider2D a, BoxCollider2D b, Vector2 normal) {
-            Engine.Send(a.gameObject, name, new object[] { new Collision2D { gameObject = b.gameObject, contacts = new[] { new ContactPoint2D { normal = normal } } } });
-            Engine.Send(b.gameObject, name, new object[] { new Collision2D { gameObject = a.gameObject, contacts = new[] { new ContactPoint2D { normal = -normal } } } });
+        // As in Unity, an exit has no contacts.
+        static void Collide(string name, BoxCollider2D a, BoxCollider2D b, Vector2? normal) {
+            Engine.Send(a.gameObject, name, new object[] { new Collision2D { gameObject = b.gameObject, contacts = Contacts(normal) } });
+            Engine.Send(b.gameObject, name, new object[] { new Collision2D { gameObject = a.gameObject, contacts = Contacts(-normal) } });
+        }
+
+        static ContactPoint2D[] Contacts(Vector2? normal) {
+            return normal == null ? new ContactPoint2D[0] : new[] { new ContactPoint2D { normal = normal.Value } };
         }
     }
 
