@@ -13,7 +13,7 @@ public class PixelPerfectMover : MonoBehaviour
     }
 
     /// <summary>
-    /// Snaps every axis, z included, to whole units each frame.
+    /// Snaps x and y to whole pixels, and z to whole units, each frame.
     /// </summary>
     void Update()
     {
@@ -21,8 +21,8 @@ public class PixelPerfectMover : MonoBehaviour
         // when translated to a render texture. Since our camera has no smoothing/drag
         // this is perfectly pixel perfect.
         this.transform.position = new Vector3(
-            Mathf.RoundToInt(this.transform.position.x),
-            Mathf.RoundToInt(this.transform.position.y),
+            Mathf.RoundToInt(this.transform.position.x / pixelSize) * pixelSize,
+            Mathf.RoundToInt(this.transform.position.y / pixelSize) * pixelSize,
             Mathf.RoundToInt(this.transform.position.z)
         );
     }

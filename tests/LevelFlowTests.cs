@@ -107,12 +107,14 @@ public class LevelFlowTests {
     }
 
     [Fact]
-    public void PixelPerfectMoverSnapsToWholeUnits() {
+    public void PixelPerfectMoverSnapsToPixels() {
         Play.Load("Level");
         Transform scenery = Play.Find<PixelPerfectMover>().transform;
-        scenery.position = new Vector3(2.4f, 3.6f, 0.2f);
+        scenery.position = new Vector3(2.404f, 3.6f, 0.2f);
         Play.Run(1);
-        Assert.Equal("(2.00, 4.00, 0.00)", scenery.position.ToString());
+        // 4.5 units on 1080 rows: 120 pixels a unit
+        Assert.Equal(2.4f, scenery.position.x, 4);
+        Assert.Equal("(2.40, 3.60, 0.00)", scenery.position.ToString());
     }
 
     [Fact]
