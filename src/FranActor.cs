@@ -110,8 +110,9 @@ public class FranActor : MonoBehaviour {
                 // Touching an enemy that is already stunned knocks it out instead of hurting Fran.
                 if (enemy_actor.IsStunned()) {
                     enemy_actor.SendMessage("Kill");
-                } else {
-                    // While hurt, Fran cannot walk, throw or jump until Flash clears the flag.
+                } else if (!hurt) {
+                    // While hurt, Fran cannot walk, throw or jump, nor be hurt again, until Flash
+                    // clears the flag.
                     hurt = true;
 
                     // drop coin

@@ -124,13 +124,15 @@ public class EnemyTests {
 
     [Fact]
     public void WalkingIntoATurnipHurtsFran() {
-        Play.Spawn();
+        Transform turnip = Play.Spawn().transform;
         FranActor fran = Play.Find<FranActor>();
         for (int i = 0; i < 100 && fran.coins == 3; i++) Play.Run(1);
         Assert.Equal(2, fran.coins);
         float hit = Play.Fran.position.x;
         bool flashed = false;
         for (int i = 0; i < 45; i++) {
+            // Touching it again while hurt costs nothing
+            if (i == 10) turnip.position = Play.Fran.position + new Vector3(0.9f, 0, 0);
             Play.Run(1, 1, "Vertical", "Attack");
             Assert.True(Play.Fran.position.x <= hit);
             flashed |= !fran.GetComponent<SpriteRenderer>().enabled;
