@@ -76,6 +76,12 @@ public class LevelFlowTests {
         Assert.Equal("00", Play.Text("Coins"));
         Assert.Matches(@"^\d\d:\d\d$", Play.Text("Clock"));
         Assert.Equal(DateTime.Now.ToString("HH:mm"), Play.Text("Clock"));
+
+        // Without Fran the coin counter goes at the end of its first frame
+        Play.Load("GameOver");
+        new GameObject("Coins").AddComponent<UICoinCounter>();
+        Play.Run(1);
+        Assert.Null(GameObject.Find("Coins"));
     }
 
     [Fact]
