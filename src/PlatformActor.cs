@@ -99,7 +99,8 @@ public class PlatformActor : MonoBehaviour {
             body.isKinematic = true;
         }
 
-        animator.speed = (state ? 1 : 0);
+        if (animator)
+            animator.speed = (state ? 1 : 0);
 
         this.enabled = state;
     }

@@ -33,6 +33,8 @@ public class LevelFlowTests {
     [Fact]
     public void PauseFreezesTheActorsUntilPressedAgain() {
         Play.Start();
+        // An actor without an Animator pauses too
+        new GameObject("Crate").AddComponent<PlatformActor>().transform.position = new Vector3(-1.2f, 0.5f, 0);
         float x = Play.Fran.position.x;
         Play.Run(1, 0, "Pause");
         Play.Run(20, 1);
