@@ -45,8 +45,8 @@ namespace UnityEngine {
     public static class Physics2D {
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
-        // The normal of each touching pair, pointing toward the first collider.
-        static Dictionary<(BoxCollider2D, BoxCollider2D), Vector2> touching = new Dictionary<(BoxCollider2D, BoxCollider2D), Vector2>();
+        // The pairs in contact at the last step.
+        static HashSet<(BoxCollider2D, BoxCollider2D)> touching = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
         // The nearest box in the mask that the segment meets; a start inside or on a box hits.
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) {
@@ -84,7 +84,7 @@ namespace UnityEngine {
 
             BoxCollider2D[] boxes = Object.FindObjectsOfType<BoxCollider2D>().Where(box => box.enabled).ToArray();
             Rigidbody2D[] bodies = boxes.Select(box => box.GetComponent<Rigidbody2D>()).ToArray();
-            var now = new Dictionary<(BoxCollider2D, BoxCollider2D), Vector2>();
+            var now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
             List<Action> messages = new List<Action>();
             for (int i = 0; i < boxes.Length; i++)
                 for (int j = i + 1; j < boxes.Length; j++) {
@@ -98,8 +98,8 @@ namespace UnityEngine {
                     // The axis of least overlap
                     Vector2 normal = overlap.x < overlap.y ? new Vector2(apart.x < 0 ? -1 : 1, 0) : new Vector2(0, apart.y < 0 ? -1 : 1);
                     float depth = Math.Min(overlap.x, overlap.y);
-                    now[(a, b)] = normal;
-                    bool entered = !touching.ContainsKey((a, b));
+                    now.Add((a, b));
+                    bool entered = !touching.Contains((a, b));
                     if (!a.isTrigger && !b.isTrigger) {
                         PushOut(bodyA, bodyB, normal, depth);
                         PushOut(bodyB, bodyA, -normal, depth);
@@ -113,8 +113,8 @@ namespace UnityEngine {
                     }
                 }
             foreach (var pair in touching)
-                if (!now.ContainsKey(pair.Key) && !pair.Key.Item1.isTrigger && !pair.Key.Item2.isTrigger)
-                    messages.Add(() => Collide("OnCollisionExit2D", pair.Key.Item1, pair.Key.Item2, null));
+                if (!now.Contains(pair) && !pair.Item1.isTrigger && !pair.Item2.isTrigger)
+                    messages.Add(() => Collide("OnCollisionExit2D", pair.Item1, pair.Item2, null));
             touching = now;
             foreach (Action message in messages) message();
         }
