@@ -32,7 +32,6 @@ public class TurnipActor : MonoBehaviour {
     void Update() {
         // Draw the walk direction and the front check
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-        Vector2 topSprite = Vector2.up*0.5f*sprite.bounds.size.y;
         Vector2 bottomSprite = Vector2.down*0.5f*sprite.bounds.size.y;
 
         Debug.DrawLine(transform.position, transform.position + (Vector3)walkDirection*walkSpeed, Color.blue);
@@ -51,7 +50,6 @@ public class TurnipActor : MonoBehaviour {
     void FixedUpdate() {
         // Check whether frontCheck passed
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-        Vector2 topSprite = Vector2.up*0.5f*sprite.bounds.size.y;
         Vector2 bottomSprite = Vector2.down*0.5f*sprite.bounds.size.y;
 
         RaycastHit2D frontCheck = Physics2D.Raycast(
